@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace ObraLix.Pages.Templates
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [XamlFilePath("Pages/Templates/BannerTemplate.xaml")]
+    public partial class BannerTemplate : ContentView
+    {
+        public BannerTemplate()
+        {
+            // The BindingContext must supply Color, Title, RightText and LeftText.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace ObraLix.Pages.Templates
+{
+    [XamlFilePath("Pages/Templates/EventItemTemplate.xaml")]
+    public partial class EventItemTemplate : ContentView
+    {
+        public EventItemTemplate()
+        {
+            // This class has no XamlCompilation, so its XAML loads at runtime.
+            InitializeComponent();
+        }
+    }
+
+}
