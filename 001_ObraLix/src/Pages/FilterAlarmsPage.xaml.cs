@@ -5,7 +5,6 @@ using OxyPlot;
 using OxyPlot.Xamarin.Forms;
 using Humanizer;
 using SlideOverKit;
-using Acr.UserDialogs;
 
 namespace ObraLix.Pages
 {

@@ -33,7 +33,7 @@ namespace ObraLix.Pages
 			}
 			var __ValueProvider0 = new Helpers.TranslateExtension ();
 			var __BindingValueProvider0 = new Xamarin.Forms.Xaml.BindingExtension ();
-			var __BehaviorValueProvider0 = new Behaviors.MapBehavior ();
+			var __BehaviorValueProvider0 = new ObraLix.Behaviors.MapBehavior ();
 			var __Content = new Xamarin.Forms.Maps.Map ();
 			var __NameScopeOwner0 = this;
 			var __nameScope = new Xamarin.Forms.Internals.NameScope ();
@@ -64,7 +64,7 @@ namespace ObraLix.Pages
 			__Content.SetValue (Xamarin.Forms.Maps.Map.HasZoomEnabledProperty, true);
 			__BindingValueProvider0.Path = "DevicesInfo";
 			var __BindingValueProvider0_I = ((Xamarin.Forms.Xaml.IMarkupExtension<BindingBase>)__BindingValueProvider0).ProvideValue (null);
-			__BehaviorValueProvider0.SetBinding (Behaviors.MapBehavior.ItemsSourceProperty, __BindingValueProvider0_I);
+			__BehaviorValueProvider0.SetBinding (ObraLix.Behaviors.MapBehavior.ItemsSourceProperty, __BindingValueProvider0_I);
 			((System.Collections.Generic.ICollection<Behavior>)(object)__Content.GetValue (VisualElement.BehaviorsProperty)).Add (__BehaviorValueProvider0);
 			Content = __Content;
 		}

@@ -38,7 +38,7 @@ namespace ObraLix.DataServices.Base
                 ContractResolver = new CamelCasePropertyNamesContractResolver(),
                 DateTimeZoneHandling = Newtonsoft.Json.DateTimeZoneHandling.Local,
                 DateFormatHandling = DateFormatHandling.IsoDateFormat,
-                NullValueHandling = NullValueHandling.Ignore
+                NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
             };
 
             serializerSettings.Converters.Add(new EventConverter());
@@ -65,7 +65,7 @@ namespace ObraLix.DataServices.Base
                 request = request.WithHeader("Authorization", token);
             }
 
-            var response = await request.GetAsync();
+            var response = request.GetAsync();
 
             return await response.ReceiveJson<TResult>();
         }
@@ -94,7 +94,7 @@ namespace ObraLix.DataServices.Base
         public async Task<string> PostAsString<TRequest>(string uri, TRequest data)
         {
             var request = GetBaseRequest(uri);
-            var response = await request.PostUrlEncodedAsync(data);
+            var response = request.PostUrlEncodedAsync(data);
             return await response.ReceiveString();
         }
 
@@ -247,7 +247,7 @@ namespace ObraLix.DataServices.Base
         {
             var request = GetBaseRequest(uri);
 
-            var response = await request.GetAsync();
+            var response = request.GetAsync();
             return await response.ReceiveJson<TResult>();
         }
 

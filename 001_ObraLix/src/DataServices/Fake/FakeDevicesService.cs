@@ -8,7 +8,6 @@ using ObraLix.Models;
 using ObraLix.Models.Alarms;
 using ObraLix.Models.Counters;
 using ObraLix.Models.Devices;
-using ObraLix.Models.Devices.Health;
 using ObraLix.Models.Merchants;
 using ObraLix.Models.Transactions;
 
@@ -231,7 +230,7 @@ namespace ObraLix.DataServices.Fake
             },
         };
 
-        readonly static List<Counters> currentCounterStatus = new List<Counters> { };
+        readonly static List<Models.Counters.Counters> currentCounterStatus = new List<Models.Counters.Counters> { };
 
         public Task<IEnumerable<Alarm>> GetActiveAlarms()
         {
@@ -269,10 +268,10 @@ namespace ObraLix.DataServices.Fake
             return alarms.Where(a => a.ReadDateTime >= period.StartDate && a.ReadDateTime <= period.EndDate);
         }
 
-        public async Task<Counters> GetCurrentCountersStatus(string deviceId)
+        public async Task<Models.Counters.Counters> GetCurrentCountersStatus(string deviceId)
         {
             await Task.Delay(1);
-            return new Counters();
+            return new Models.Counters.Counters();
         }
 
         public async Task<IEnumerable<Event>> GetLastEvents(string deviceId)

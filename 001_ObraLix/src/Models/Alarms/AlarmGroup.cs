@@ -7,6 +7,9 @@ namespace ObraLix.Models.Alarms
     {
         None = 0,
         Fault = 1,
-        Notification = 2
+        Notification = 2,
+        Unknown = 3,
+        Alert = 4,
+        Other = 5
     }
 }

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 namespace ObraLix.Pages.Cards
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages/Cards/DeviceStatusCard.xaml")]
     public partial class DeviceStatusCard : BaseCard
     {
         public DeviceStatusCard()

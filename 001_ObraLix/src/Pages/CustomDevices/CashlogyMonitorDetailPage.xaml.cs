@@ -2,13 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using ObraLix.Helpers;
-using ObraLix.Pages.Reports;
-using ObraLix.StorageDb.Console;
-using ObraLix.StorageDb.Device.Cashlogy;
-using ObraLix.StorageDb.Device.Cyberplat;
-using ObraLix.StorageDb.Device;
-using ObraLix.StorageDb;
-using ObraLix.Pages.Filters;
 using ObraLix.Pages.Cards;
 
 namespace ObraLix.Pages.CustomDevices

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 namespace ObraLix.Pages.Templates
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages/Templates/BannerTemplate.xaml")]
     public partial class BannerTemplate : ContentView
     {
         public BannerTemplate()

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 namespace ObraLix.Pages.Templates
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages/Templates/CountersTemplate.xaml")]
     public partial class CountersTemplate : ContentView
     {
         public CountersTemplate()

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ObraLix.Pages.Templates
 {
-    [XamlFilePath("Pages/Templates/EventItemTemplate.xaml")]
     public partial class EventItemTemplate : ContentView
     {
         public EventItemTemplate()

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace ObraLix.Pages.Templates {
-	[XamlFilePath ("Pages/Templates/MenuItemTemplate.xaml")]
 	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class MenuItemTemplate : ContentView {
 		public MenuItemTemplate ()

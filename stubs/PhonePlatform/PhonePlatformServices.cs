@@ -1,0 +1,143 @@
+// Stands in for Xamarin.Forms.Platform.Android's platform services, ticker and device info: a phone
+// running Android, where the caller's thread plays the main thread and System.Threading gives the timers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace PhonePlatform
+{
+    class PhonePlatformServices : IPlatformServices
+    {
+        static readonly HttpClient Http = new HttpClient();
+        static readonly HashSet<Timer> Timers = new HashSet<Timer>();
+
+        public bool IsInvokeRequired => false;
+
+        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+
+        public string RuntimePlatform => Device.Android;
+
+        public void BeginInvokeOnMainThread(Action action) => action();
+
+        public Ticker CreateTicker() => new PhoneTicker();
+
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+
+        public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
+
+        /// <summary>Android's sizes in sp for each named size.</summary>
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        {
+            switch (size)
+            {
+                case NamedSize.Micro: return 10;
+                case NamedSize.Small: return 14;
+                case NamedSize.Medium: return 17;
+                case NamedSize.Large: return 22;
+                case NamedSize.Body: return 16;
+                case NamedSize.Caption: return 12;
+                case NamedSize.Header: return 96;
+                case NamedSize.Title: return 24;
+                case NamedSize.Subtitle: return 16;
+                default: return 14;
+            }
+        }
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
+        {
+            var response = await Http.GetAsync(uri, cancellationToken).ConfigureAwait(false);
+            response.EnsureSuccessStatusCode();
+            return await response.Content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false);
+        }
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("The stand-in phone has no isolated storage.");
+
+        /// <summary>There is no browser to hand the address to.</summary>
+        public void OpenUriAction(Uri uri) { }
+
+        /// <summary>There is no activity to finish.</summary>
+        public void QuitApplication() { }
+
+        /// <summary>Calls back after each interval while the callback returns true, as Android's handler does.</summary>
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ =>
+            {
+                if (callback())
+                {
+                    timer.Change(interval, Timeout.InfiniteTimeSpan);
+                    return;
+                }
+                lock (Timers)
+                {
+                    Timers.Remove(timer);
+                }
+                timer.Dispose();
+            });
+            lock (Timers)
+            {
+                Timers.Add(timer);
+            }
+            timer.Change(interval, Timeout.InfiniteTimeSpan);
+        }
+
+        /// <summary>No native views here: one line of text at the element's font size, about half an em a character.</summary>
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)
+        {
+            var fontSize = (view as Label)?.FontSize ?? (view as Button)?.FontSize ?? (view as Entry)?.FontSize ?? 14;
+            var text = (view as Label)?.Text ?? (view as Button)?.Text ?? (view as Entry)?.Text ?? string.Empty;
+            var size = new Size(Math.Min(widthConstraint, text.Length * fontSize * 0.5), Math.Min(heightConstraint, fontSize * 1.5));
+            return new SizeRequest(size);
+        }
+
+        class PhoneTicker : Ticker
+        {
+            Timer _timer;
+
+            protected override void EnableTimer()
+            {
+                _timer = new Timer(_ =>
+                {
+                    lock (this)
+                    {
+                        SendSignals();
+                    }
+                }, null, 16, 16);
+            }
+
+            protected override void DisableTimer()
+            {
+                _timer?.Dispose();
+                _timer = null;
+            }
+        }
+    }
+
+    /// <summary>A 1080 x 1920 screen at density 3, held upright.</summary>
+    class PhoneDeviceInfo : DeviceInfo
+    {
+        public PhoneDeviceInfo()
+        {
+            CurrentOrientation = DeviceOrientation.Portrait;
+        }
+
+        public override Size PixelScreenSize => new Size(1080, 1920);
+
+        public override Size ScaledScreenSize => new Size(360, 640);
+
+        public override double ScalingFactor => 3;
+    }
+}
