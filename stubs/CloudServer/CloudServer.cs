@@ -9,10 +9,11 @@
 //   GET  api/merchants            Authorization: Bearer <token> -> [{id, DACODEXT, name, DAAUTH}]; bad token: 401.
 //   POST api/logout               Bearer, form email, device-id -> {"result":"ok"}; the token is revoked.
 //   GET  api/user                 Bearer -> UserData {id, name, surname, email, language, settings}.
-//   POST api/user/settings        Bearer, form notifications, notifications_push, notifications_email (ints)
+//   POST api/user/settings        Bearer, form ReceiveNotificationsMode, ReceiveNotificationsByPush, ReceiveNotificationsByEmail
+//                                 (ints, UserSettingsRequest's names), kept as notifications, notifications_push, notifications_email
 //                                 -> {"result":"ok"}.
 //   GET  api/merchants/{id}/follow/{deviceId}   Bearer -> {"result": true|false}.
-//   POST api/merchants/{id}/follow/{deviceId}   Bearer, form follow=true|false -> {"result": true}.
+//   POST api/merchants/{id}/follow/{deviceId} and .../unfollow/{deviceId}   Bearer -> {"result": true}.
 //                                 {id} is the merchant's "id"; not one of the user's merchants: 403; no such device: 404.
 //   POST api/data                 Authorization: <merchant DAAUTH> (raw), form pCodApp, pTipAction, pJSonFilters,
 //                                 pLanguage -> {"result":{"status":"OK"}, <key>:{"count":n,"record":[...]}} for that
@@ -63,7 +64,8 @@ namespace CloudApi
             if (args.Length != 2 || !int.TryParse(args[1], out var port))
             {
                 Console.Error.WriteLine("usage: CloudServer <data.json> <port>");
-                Environment.Exit(2);
+                Environment.ExitCode = 2;
+                return;
             }
             var app = Start(args[0], port);
             Console.WriteLine($"Cloud API stand-in on {string.Join(", ", app.Urls)}, data {Path.GetFullPath(args[0])}");
@@ -130,9 +132,9 @@ namespace CloudApi
             {
                 var form = await Form(c);
                 var values = new Dictionary<string, int>();
-                foreach (var key in new[] { "notifications", "notifications_push", "notifications_email" })
+                foreach (var (field, key) in new[] { ("ReceiveNotificationsMode", "notifications"), ("ReceiveNotificationsByPush", "notifications_push"), ("ReceiveNotificationsByEmail", "notifications_email") })
                 {
-                    if (form.TryGetValue(key, out var text))
+                    if (form.TryGetValue(field, out var text))
                     {
                         if (!int.TryParse((string)text, out var value))
                         {
@@ -169,29 +171,26 @@ namespace CloudApi
                 await Reply(c, 200, new JsonObject { ["result"] = following });
             }));
 
-            app.MapPost("/api/merchants/{merchantId}/follow/{deviceId}", c => WithFollow(c, async (data, userId, merchantId, deviceId) =>
+            foreach (var (path, follow) in new[] { ("follow", true), ("unfollow", false) })
             {
-                var form = await Form(c);
-                if (!bool.TryParse((string)form["follow"], out var follow))
+                app.MapPost($"/api/merchants/{{merchantId}}/{path}/{{deviceId}}", c => WithFollow(c, async (data, userId, merchantId, deviceId) =>
                 {
-                    await Error(c, 400, "follow must be true or false");
-                    return;
-                }
-                Update(root =>
-                {
-                    if (root["follows"] is not JsonArray follows)
+                    Update(root =>
                     {
-                        root["follows"] = follows = new JsonArray();
-                    }
-                    var existing = follows.Where(f => IsFollow(f, userId, merchantId, deviceId)).ToList();
-                    existing.ForEach(f => follows.Remove(f));
-                    if (follow)
-                    {
-                        follows.Add(new JsonObject { ["user"] = userId, ["merchant"] = merchantId, ["id_device"] = deviceId });
-                    }
-                });
-                await Reply(c, 200, new JsonObject { ["result"] = true });
-            }));
+                        if (root["follows"] is not JsonArray follows)
+                        {
+                            root["follows"] = follows = new JsonArray();
+                        }
+                        var existing = follows.Where(f => IsFollow(f, userId, merchantId, deviceId)).ToList();
+                        existing.ForEach(f => follows.Remove(f));
+                        if (follow)
+                        {
+                            follows.Add(new JsonObject { ["user"] = userId, ["merchant"] = merchantId, ["id_device"] = deviceId });
+                        }
+                    });
+                    await Reply(c, 200, new JsonObject { ["result"] = true });
+                }));
+            }
 
             app.MapPost("/api/data", async c =>
             {
@@ -316,7 +315,7 @@ namespace CloudApi
             {
                 var root = Load();
                 change(root);
-                var parts = root.Select(p => $"  {JsonSerializer.Serialize(p.Key)}: " + (p.Value is JsonArray array
+                var parts = root.Select(p => $"  {JsonSerializer.Serialize(p.Key)}: " + (p.Value is JsonArray array && array.Count > 0
                     ? "[\n" + string.Join(",\n", array.Select(e => "    " + e.ToJsonString(Json))) + "\n  ]"
                     : p.Value?.ToJsonString(Json) ?? "null"));
                 var temp = _dataFile + ".tmp";

@@ -140,13 +140,16 @@ namespace ObraLix.DataServices.Devices
         }
 
         /// <summary>
-        /// Asks with the current merchant's auth code, so the merchant must be current first; the
-        /// info is also set on the merchant given.
+        /// Asks with the current merchant's auth code, so the merchant must be current first. The
+        /// info is set on the merchant given and kept with the current merchant, whose currency
+        /// the money texts use.
         /// </summary>
         public async Task<MerchantInfo> GetMerchantInfo(Merchant merchant)
         {
             var response = await Post<GetMerchantInfoResponse>(new GetMerchantInfoRequest(AppCode, merchant.MerchantId));
             merchant.MerchantInfo = Records(response?.MerchantInfo).FirstOrDefault();
+            if (merchant.Id == Merchant?.Id)
+                _authenticationService.SetCurrentMerchant(merchant);
             return merchant.MerchantInfo;
         }
 
