@@ -13,6 +13,7 @@ namespace ObraLix.Tests
         [Fact]
         public void WithNoSavedSessionTheAppOpensOnTheLoginPage()
         {
+            using var cloud = new TestCloud();
             MainActivity.Start();
 
             var page = Assert.IsType<LoginPage>(Phone.CurrentPage);
