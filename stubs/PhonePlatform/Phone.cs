@@ -49,6 +49,13 @@ namespace PhonePlatform
             Init();
             Application.Current = application;
             application.DescendantAdded += (sender, e) => EnablePlatform(e.Element);
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage) && application.MainPage != null)
+                {
+                    EnablePlatform(application.MainPage);
+                }
+            };
             EnablePlatform(application);
             application.SendStart();
         }
