@@ -1,3 +1,4 @@
+using ObraLix.DataServices.Notifications;
 using ObraLix.Services.Interfaces;
 using ObraLix.ViewModels.Base;
 using Xamarin.Forms;
@@ -19,6 +20,9 @@ namespace ObraLix
             base.OnStart();
 
             await ViewModelLocator.Instance.Resolve<INavigationService>().InitializeAsync();
+
+            // After the first page, so that a notification that started the app opens over it.
+            ViewModelLocator.Instance.Resolve<IPushNotificationService>().Init();
         }
     }
 }

@@ -26,10 +26,23 @@ namespace Com.OneSignal
         /// </summary>
         readonly string _playerId = Guid.NewGuid().ToString();
 
+        Action<IDictionary<string, string>> _notificationOpened;
+        IDictionary<string, string> _openedBeforeHandler;
+
         /// <summary>
-        /// Raised with an opened notification's additional data.
+        /// Sets the one handler of opened notifications (their additional data). A notification
+        /// opened before there was a handler, the one that started the app, is handed to it now.
         /// </summary>
-        public event Action<IDictionary<string, string>> NotificationOpened;
+        public void HandleNotificationOpened(Action<IDictionary<string, string>> handler)
+        {
+            _notificationOpened = handler;
+            var opened = _openedBeforeHandler;
+            _openedBeforeHandler = null;
+            if (handler != null && opened != null)
+            {
+                handler(opened);
+            }
+        }
 
         /// <summary>
         /// Answers at once: there is no push service here, so the push token is null.
@@ -40,11 +53,19 @@ namespace Com.OneSignal
         }
 
         /// <summary>
-        /// Delivers a notification the user opened, as the phone does, to the registered handlers.
+        /// Delivers a notification the user opened, as the phone does, to the handler, or keeps it
+        /// for the handler to come.
         /// </summary>
         public void Open(IDictionary<string, string> data)
         {
-            NotificationOpened?.Invoke(data);
+            if (_notificationOpened == null)
+            {
+                _openedBeforeHandler = data;
+            }
+            else
+            {
+                _notificationOpened(data);
+            }
         }
     }
 }

@@ -243,7 +243,7 @@ namespace ObraLix.DataServices
         public async Task<bool> HasAlarmPending()
         {
             var alarmId = await SecureStorage.GetAsync(AlarmId_Key);
-            return string.IsNullOrEmpty(alarmId);
+            return !string.IsNullOrEmpty(alarmId);
         }
 
 

@@ -45,10 +45,12 @@ namespace ObraLix.Services
         private static readonly Type[] MenuPages = { typeof(HomePage), typeof(MonitorsPage), typeof(AlarmsPage), typeof(TransactionsPage), typeof(SettingsPage) };
 
         private readonly IAuthenticationService _authenticationService;
+        private readonly ISettingsService _settingsService;
 
-        public NavigationService(IAuthenticationService authenticationService)
+        public NavigationService(IAuthenticationService authenticationService, ISettingsService settingsService)
         {
             _authenticationService = authenticationService;
+            _settingsService = settingsService;
         }
 
         private static NavigationPage CurrentNavigation =>
@@ -93,11 +95,22 @@ namespace ObraLix.Services
             }
             else if (page is MainPage mainPage)
             {
+                // A pending alarm (from a push notification) opens over Home, under its merchant.
+                var pendingAlarm = await _settingsService.HasAlarmPending() ? await _settingsService.GetPendingAlarm() : null;
+                if (pendingAlarm != null)
+                {
+                    _settingsService.EmptyPendingAlarm();
+                    _authenticationService.ChangeMerchant(pendingAlarm.MerchantId);
+                }
+
                 var menuViewModel = ViewModelLocator.Instance.Resolve<MenuViewModel>();
                 mainPage.Master.BindingContext = menuViewModel;
                 Application.Current.MainPage = mainPage;
                 await menuViewModel.StartAsync(new object[0]);
                 await NavigateToAsync<HomeViewModel>();
+
+                if (pendingAlarm != null)
+                    await NavigateToAsync<AlarmDetailViewModel>(pendingAlarm.MerchantId, pendingAlarm.AlarmId);
             }
             else if (Application.Current.MainPage is MasterDetailPage masterDetail && MenuPages.Contains(page.GetType()))
             {
