@@ -13,7 +13,7 @@ using Xamarin.Forms;
 namespace ObraLix.ViewModels
 {
     /// <summary>
-    /// All the merchant's devices grouped by model, narrowed by the search text.
+    /// All the merchant's devices grouped by their group tag, narrowed by the search text.
     /// </summary>
     public class MonitorsViewModel : ViewModelBase
     {
@@ -78,7 +78,7 @@ namespace ObraLix.ViewModels
             DevicesStatus = _devices
                 .Where(d => string.IsNullOrEmpty(text) || new[] { d.Alias, d.DeviceSerial, d.DeviceModel }.Any(s => s?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0))
                 .OrderBy(d => d.Alias)
-                .GroupBy(d => d.DeviceModel ?? string.Empty)
+                .GroupBy(d => d.Group ?? string.Empty)
                 .OrderBy(g => g.Key)
                 .Select(g => new Grouping<string, DeviceBase>(g.Key, g))
                 .ToList();
