@@ -138,7 +138,12 @@ namespace ObraLix.ViewModels
                 };
                 ConnectedControlStatus = ConnectedControlStatus.Normal;
 
-                await Task.WhenAll(LoadEventsAsync(), LoadCountersAsync(), LoadAlarmsChartAsync(null), LoadSalesAsync(null));
+                // One after the other: each load updates the page's views, which one thread at a
+                // time may change.
+                await LoadEventsAsync();
+                await LoadCountersAsync();
+                await LoadAlarmsChartAsync(null);
+                await LoadSalesAsync(null);
             }
             catch (NoInternetException)
             {
