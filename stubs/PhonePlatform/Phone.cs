@@ -35,6 +35,7 @@ namespace PhonePlatform
                 Device.Info = new PhoneDeviceInfo();
                 Device.SetIdiom(TargetIdiom.Phone);
                 DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+                DependencyService.Register<IDispatcherProvider, PhoneDispatcher>();
                 MessagingCenter.Subscribe<Page, AlertArguments>(Gate, Page.AlertSignalName, OnAlert);
                 MessagingCenter.Subscribe<Page, ActionSheetArguments>(Gate, Page.ActionSheetSignalName, OnActionSheet);
                 _initialized = true;
@@ -116,7 +117,7 @@ namespace PhonePlatform
                 {
                     screen = TopPage() == null ? null : new Screen(TopPage());
                 }
-                catch (InvalidOperationException)
+                catch (Exception e) when (e is InvalidOperationException || e is ArgumentOutOfRangeException)
                 {
                     // the app changed a collection while it was read: not settled
                 }

@@ -107,6 +107,12 @@ namespace PhonePlatform
         {
             Timer _timer;
 
+            /// <summary>
+            /// Animations are off, as on a phone whose animator scale is off: each one ends at once,
+            /// inside the dispatcher, not on the timer's thread, which would race it.
+            /// </summary>
+            public override bool SystemEnabled => false;
+
             protected override void EnableTimer()
             {
                 _timer = new Timer(_ =>
@@ -122,6 +128,28 @@ namespace PhonePlatform
             {
                 _timer?.Dispose();
                 _timer = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The main thread's dispatcher: the app's code reaches the views from any thread (its awaits have
+    /// no main thread to come back to), so what it dispatches (bindings, animations) runs at once on
+    /// the caller's thread, but one thread at a time, as on the phone's one main thread.
+    /// </summary>
+    class PhoneDispatcher : IDispatcherProvider, IDispatcher
+    {
+        static readonly object MainThread = new object();
+
+        public IDispatcher GetDispatcher(object context) => this;
+
+        public bool IsInvokeRequired => !Monitor.IsEntered(MainThread);
+
+        public void BeginInvokeOnMainThread(Action action)
+        {
+            lock (MainThread)
+            {
+                action();
             }
         }
     }

@@ -6,8 +6,8 @@ using Xamarin.Forms;
 namespace ObraLix.Converters
 {
     /// <summary>
-    /// A date as relative text, e.g. "2 hours ago". Anything that is not a DateTime gives an empty
-    /// string.
+    /// A date as relative text to the app's clock, e.g. "2 hours ago". Anything that is not a
+    /// DateTime gives an empty string.
     /// </summary>
     public class HumanizerConverter : IValueConverter
     {
@@ -15,7 +15,7 @@ namespace ObraLix.Converters
         {
             if (value is DateTime date)
             {
-                return date.Humanize();
+                return date.Humanize(false, Helpers.TimeProvider.Current.Now);
             }
 
             return string.Empty;

@@ -76,7 +76,8 @@ namespace ObraLix.ViewModels
 
         private SortType _sortType;
         /// <summary>
-        /// Name sorts by alias; Status puts the most critical first, then by alias.
+        /// Name sorts by alias; Status puts the most critical first, then by alias. Each group
+        /// stands where its first device falls.
         /// </summary>
         public SortType SortType
         {
@@ -152,7 +153,6 @@ namespace ObraLix.ViewModels
                 ? devices.OrderByDescending(d => d.Criticity).ThenBy(d => d.Alias)
                 : devices.OrderBy(d => d.Alias);
             return sorted.GroupBy(d => d.Group ?? string.Empty)
-                .OrderBy(g => g.Key)
                 .Select(g => new Grouping<string, T>(g.Key, g))
                 .ToList();
         }
