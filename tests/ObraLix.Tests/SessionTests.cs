@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using ObraLix.Controls;
 using ObraLix.Droid;
 using ObraLix.Models;
@@ -94,8 +95,10 @@ namespace ObraLix.Tests
             MainActivity.Start();
             SignIn();
 
+            var home = Phone.CurrentPage;
             var merchants = Menu.FindByName<ListView>("MerchantListView");
             merchants.SelectedItem = merchants.ItemsSource.Cast<Merchant>().Single(m => m.Id == "m2");
+            SpinWait.SpinUntil(() => Phone.CurrentPage != home, 5000);
             var screen = Phone.Settle();
 
             Assert.IsType<HomePage>(Phone.CurrentPage);
