@@ -233,6 +233,7 @@ namespace ObraLix.Tests
             Assert.Contains(Lines("Tube 5", "0,00 €", "0", "0,00 €", "[Today]"), screen);
             Assert.Equal(new[] { "Cashless sales (24): ", "Cash sales (24): 03-10 18h=40" }, Bars(All<SalesChartCard>(detail).Single()));
             Assert.Contains(Lines("SALES SUMMARY", "Cash sales", "40,00 €", "1"), screen);
+            Assert.Contains("Coin mechanism: jam in the entry chute", screen);
 
             var tubes = Tap(All<CountersStatusCard>(detail).Single(), "Show more");
             Assert.IsType<CountersStatusPage>(Phone.CurrentPage);
