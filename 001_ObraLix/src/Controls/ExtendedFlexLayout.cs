@@ -54,14 +54,7 @@ namespace ObraLix.Controls
         private static void OnItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var layout = (ExtendedFlexLayout)bindable;
-            if (oldValue is INotifyCollectionChanged oldItems)
-            {
-                oldItems.CollectionChanged -= layout.OnItemsChanged;
-            }
-            if (newValue is INotifyCollectionChanged newItems)
-            {
-                newItems.CollectionChanged += layout.OnItemsChanged;
-            }
+            GridView.FollowItems(oldValue, newValue, layout.OnItemsChanged);
             layout.CreateChildren();
         }
 

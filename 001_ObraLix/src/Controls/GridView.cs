@@ -51,14 +51,7 @@ namespace ObraLix.Controls
         private static void OnItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var grid = (GridView)bindable;
-            if (oldValue is INotifyCollectionChanged oldItems)
-            {
-                oldItems.CollectionChanged -= grid.OnItemsChanged;
-            }
-            if (newValue is INotifyCollectionChanged newItems)
-            {
-                newItems.CollectionChanged += grid.OnItemsChanged;
-            }
+            FollowItems(oldValue, newValue, grid.OnItemsChanged);
             grid.CreateTiles();
         }
 
@@ -94,6 +87,22 @@ namespace ObraLix.Controls
                 {
                     Children.Add(tile, i % columns, i / columns);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Follows the changes of the new items, where they raise them, instead of the old ones'.
+        /// ExtendedFlexLayout uses it too.
+        /// </summary>
+        internal static void FollowItems(object oldValue, object newValue, NotifyCollectionChangedEventHandler onChanged)
+        {
+            if (oldValue is INotifyCollectionChanged oldItems)
+            {
+                oldItems.CollectionChanged -= onChanged;
+            }
+            if (newValue is INotifyCollectionChanged newItems)
+            {
+                newItems.CollectionChanged += onChanged;
             }
         }
 
