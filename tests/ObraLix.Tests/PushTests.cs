@@ -32,6 +32,9 @@ namespace ObraLix.Tests
             Assert.Equal("B1", ((Alarm)((AlarmDetailViewModel)page.BindingContext).Alarm).AlarmId);
             Assert.Contains("Pier: bill validator fault", screen);
             Assert.Equal("m2", ViewModelLocator.Instance.Resolve<IAuthenticationService>().CurrentMerchant.Id);
+
+            page.Navigation.PopAsync();
+            Assert.Contains("Pier snacks\n  £25.00", Phone.Settle().Replace("\r", ""));
         }
 
         [Fact]

@@ -46,11 +46,13 @@ namespace ObraLix.Services
 
         private readonly IAuthenticationService _authenticationService;
         private readonly ISettingsService _settingsService;
+        private readonly IDevicesService _devicesService;
 
-        public NavigationService(IAuthenticationService authenticationService, ISettingsService settingsService)
+        public NavigationService(IAuthenticationService authenticationService, ISettingsService settingsService, IDevicesService devicesService)
         {
             _authenticationService = authenticationService;
             _settingsService = settingsService;
+            _devicesService = devicesService;
         }
 
         private static NavigationPage CurrentNavigation =>
@@ -74,10 +76,23 @@ namespace ObraLix.Services
             return NavigateToAsync(typeof(TViewModel), parameter);
         }
 
-        public Task NavigateToAsync<TViewModel>(string MerchantId, params object[] parameter) where TViewModel : ViewModelBase
+        public async Task NavigateToAsync<TViewModel>(string MerchantId, params object[] parameter) where TViewModel : ViewModelBase
         {
-            _authenticationService.ChangeMerchant(MerchantId);
-            return NavigateToAsync(typeof(TViewModel), parameter);
+            await ChangeMerchantAsync(MerchantId);
+            await NavigateToAsync(typeof(TViewModel), parameter);
+        }
+
+        /// <summary>
+        /// Makes the merchant current and, when it changes, reads its info as the menu does, so
+        /// its money texts show its currency.
+        /// </summary>
+        private async Task ChangeMerchantAsync(string merchantId)
+        {
+            var currentId = _authenticationService.CurrentMerchant?.Id;
+            _authenticationService.ChangeMerchant(merchantId);
+            var merchant = _authenticationService.CurrentMerchant;
+            if (merchant != null && merchant.Id != currentId)
+                merchant.MerchantInfo = await _devicesService.GetMerchantInfo(merchant);
         }
 
         public Task NavigateToAsync(Type viewModelType)
@@ -100,7 +115,7 @@ namespace ObraLix.Services
                 if (pendingAlarm != null)
                 {
                     _settingsService.EmptyPendingAlarm();
-                    _authenticationService.ChangeMerchant(pendingAlarm.MerchantId);
+                    await ChangeMerchantAsync(pendingAlarm.MerchantId);
                 }
 
                 var menuViewModel = ViewModelLocator.Instance.Resolve<MenuViewModel>();
