@@ -117,7 +117,7 @@ namespace ObraLix.Tests
             Assert.IsType<HomePage>(Phone.CurrentPage);
 
             ((MenuViewModel)Menu.BindingContext).LogoutCommand.Execute(null);
-            Phone.Settle();
+            SpinWait.SpinUntil(() => Phone.CurrentPage is LoginPage, 5000);
             Assert.IsType<LoginPage>(Phone.CurrentPage);
 
             MainActivity.Start();

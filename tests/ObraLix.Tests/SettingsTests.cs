@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using ObraLix.Droid;
 using ObraLix.Models;
 using ObraLix.Pages;
@@ -81,6 +82,7 @@ namespace ObraLix.Tests
 
             SetMode("Favorite devices");
             Row<SwitchCell>("Push notifications").On = false;
+            SpinWait.SpinUntil(() => (int)cloud.Data["users"][0]["settings"]["notifications_push"] == 0, 5000);
             Row<SwitchCell>("E-mail notifications").On = true;
             Phone.Settle();
             ((MenuViewModel)Menu.BindingContext).LogoutCommand.Execute(null);
@@ -112,8 +114,9 @@ namespace ObraLix.Tests
             OpenNotifications();
             cloud.Dispose();
 
+            var shown = Phone.Alerts.Count;
             Row<SwitchCell>("E-mail notifications").On = true;
-            Phone.Settle();
+            SpinWait.SpinUntil(() => Phone.Alerts.Count > shown, 5000);
 
             Assert.Contains("The data could not be saved.", Phone.Alerts.Last());
         }
