@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Diagnostics.Metrics;
 using System.Linq;
 using System.Threading;
 using Xamarin.Forms;
@@ -19,12 +20,15 @@ namespace PhonePlatform
         static readonly List<string> _alerts = new List<string>();
         static readonly Queue<string> _answers = new Queue<string>();
         static bool _initialized;
+        static long _requests;
 
         /// <summary>
-        /// Sets up Xamarin.Forms as Forms.Init does on an Android phone. Safe to call more than once.
+        /// Sets up Xamarin.Forms as Forms.Init does on an Android phone, with the calling thread as its main thread.
+        /// Safe to call more than once.
         /// </summary>
         public static void Init()
         {
+            SynchronizationContext.SetSynchronizationContext(PhoneSynchronizationContext.MainThread);
             lock (Gate)
             {
                 if (_initialized)
@@ -38,6 +42,7 @@ namespace PhonePlatform
                 DependencyService.Register<IDispatcherProvider, PhoneDispatcher>();
                 MessagingCenter.Subscribe<Page, AlertArguments>(Gate, Page.AlertSignalName, OnAlert);
                 MessagingCenter.Subscribe<Page, ActionSheetArguments>(Gate, Page.ActionSheetSignalName, OnActionSheet);
+                ListenToRequests();
                 _initialized = true;
             }
         }
@@ -102,8 +107,9 @@ namespace PhonePlatform
         public static string Describe(Page page) => string.Join(Environment.NewLine, new Screen(page).Lines);
 
         /// <summary>
-        /// Waits until the current application shows a page that is not busy and has not changed for 300 ms
-        /// (at most <paramref name="timeoutMilliseconds"/>), and returns it as text.
+        /// Waits until the app has finished what its main thread started, waits for no request to the cloud, and shows
+        /// a page that is not busy and has not changed for 300 ms (at most <paramref name="timeoutMilliseconds"/>),
+        /// and returns it as text.
         /// </summary>
         public static string Settle(int timeoutMilliseconds = 5000)
         {
@@ -122,7 +128,9 @@ namespace PhonePlatform
                     // the app changed a collection while it was read: not settled
                 }
                 var text = screen == null ? null : string.Join(Environment.NewLine, screen.Lines);
-                unchanged = text != null && text == last && !screen.Busy ? unchanged + 1 : 0;
+                unchanged = text != null && text == last && !screen.Busy && !PhoneSynchronizationContext.Working && Interlocked.Read(ref _requests) <= 0
+                    ? unchanged + 1
+                    : 0;
                 if (unchanged == 2 || watch.ElapsedMilliseconds > timeoutMilliseconds)
                 {
                     return text ?? last;
@@ -136,6 +144,25 @@ namespace PhonePlatform
         {
             var main = Application.Current?.MainPage;
             return main?.Navigation.ModalStack.LastOrDefault() ?? main;
+        }
+
+        /// <summary>
+        /// Counts the HTTP requests in flight in this process, as System.Net.Http's active-requests counter reports them.
+        /// </summary>
+        static void ListenToRequests()
+        {
+            var listener = new MeterListener
+            {
+                InstrumentPublished = (instrument, meters) =>
+                {
+                    if (instrument.Meter.Name == "System.Net.Http" && instrument.Name == "http.client.active_requests")
+                    {
+                        meters.EnableMeasurementEvents(instrument);
+                    }
+                }
+            };
+            listener.SetMeasurementEventCallback<long>((instrument, change, tags, state) => Interlocked.Add(ref _requests, change));
+            listener.Start();
         }
 
         static void EnablePlatform(Element element)

@@ -1,4 +1,4 @@
-// Stands in for Xamarin.Forms.Platform.Android's platform services, ticker and device info: a phone
+// Stands in for Xamarin.Forms.Platform.Android's platform services, ticker, device info and main thread: a phone
 // running Android, where the caller's thread plays the main thread and System.Threading gives the timers.
 using System;
 using System.Collections.Generic;
@@ -151,6 +151,44 @@ namespace PhonePlatform
             {
                 action();
             }
+        }
+    }
+
+    /// <summary>
+    /// The main thread's synchronization context, where the app's awaits come back to and its async void
+    /// handlers count as operations. What is posted to it runs on the thread pool, as the awaits did before;
+    /// it counts the handlers and the posted work not yet finished, so that the screen is read only once
+    /// the app has done what the user started.
+    /// </summary>
+    class PhoneSynchronizationContext : SynchronizationContext
+    {
+        static int _operations;
+
+        public static PhoneSynchronizationContext MainThread { get; } = new PhoneSynchronizationContext();
+
+        /// <summary>True while an async void handler or a continuation of the main thread has not finished.</summary>
+        public static bool Working => Volatile.Read(ref _operations) > 0;
+
+        public override void OperationStarted() => Interlocked.Increment(ref _operations);
+
+        public override void OperationCompleted() => Interlocked.Decrement(ref _operations);
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            OperationStarted();
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                SetSynchronizationContext(this);
+                try
+                {
+                    d(state);
+                }
+                finally
+                {
+                    SetSynchronizationContext(null);
+                    OperationCompleted();
+                }
+            });
         }
     }
 
