@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using ObraLix.Controls;
@@ -9,19 +7,12 @@ using ObraLix.Pages.CustomDevices;
 using PhonePlatform;
 using Xamarin.Forms;
 using Xunit;
+using static ObraLix.Tests.DeviceDetailTests;
 
 namespace ObraLix.Tests
 {
     public class HomeTests
     {
-        /// <summary>
-        /// The views of the type under the element, in the order the screen shows them.
-        /// </summary>
-        private static IEnumerable<T> All<T>(Element element) =>
-            ((IElementController)element).LogicalChildren.SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(All<T>(c)));
-
-        private static string Lines(params string[] lines) => string.Join(Environment.NewLine, lines);
-
         private static HomePage Home => Assert.IsType<HomePage>(Phone.CurrentPage);
 
         private static string Tap(string stateButton)
