@@ -112,7 +112,7 @@ namespace ObraLix.DataServices.Base
 
         private IFlurlRequest GetBaseRequest(string uri)
         {
-            return new FlurlClient(_apiPath)
+            return _flurlClient
                 .Request(uri)
                 .WithHeader("User-Agent", GetBaseUserAgent())
                 .WithHeader("Accept", "application/json");
@@ -173,7 +173,7 @@ namespace ObraLix.DataServices.Base
 
                 finalUserAgent += userAgent;
 
-                var request = new FlurlClient(_apiPath)
+                var request = _flurlClient
                 .Request(uri)
                 .WithHeader("User-Agent", finalUserAgent)
                 .WithHeader("Accept", "application/json");
@@ -216,7 +216,7 @@ namespace ObraLix.DataServices.Base
 
                 finalUserAgent += userAgent;
 
-                var request = new FlurlClient(_apiPath)
+                var request = _flurlClient
                 .Request(uri)
                 .WithHeader("Accept", "application/json")
                 .WithOAuthBearerToken(bearerToken);
