@@ -32,7 +32,7 @@ namespace ObraLix.Pages.Cards
         }
 
         public static readonly BindableProperty PeriodSelectedProperty = BindableProperty.Create(
-            "IsShowMoreVisible",
+            nameof(PeriodSelected),
             typeof(Period),
             typeof(AlarmsChartCard),
             null,

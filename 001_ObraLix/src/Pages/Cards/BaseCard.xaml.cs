@@ -68,7 +68,7 @@ namespace ObraLix.Pages.Cards
         }
 
         public static readonly BindableProperty ItemsSourceProperty =
-            BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(CountersStatusCard), null, BindingMode.OneWay,
+            BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(BaseCard), null, BindingMode.OneWay,
                                     propertyChanged: ItemsSourceChanged);
 
         public IEnumerable ItemsSource

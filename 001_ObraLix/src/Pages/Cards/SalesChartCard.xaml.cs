@@ -26,9 +26,9 @@ namespace ObraLix.Pages.Cards
         /// source.
         /// </summary>
         public static readonly BindableProperty PeriodSelectedProperty =
-            BindableProperty.Create(propertyName: "IsShowMoreVisible",
+            BindableProperty.Create(propertyName: "PeriodSelected",
                 returnType: typeof(Period),
-                declaringType: typeof(AlarmsChartCard),
+                declaringType: typeof(SalesChartCard),
                 defaultBindingMode: BindingMode.TwoWay);
 
         private IEnumerable<TransactionsPerDateTime> _partialTransactions;
