@@ -103,7 +103,7 @@ namespace ObraLix.Pages
 
             foreach (var button in new[] { healthyButton, warningButton, devicesErrorButton })
             {
-                button.SetBinding(StateToggleButton.CommandParameterProperty, new Binding("Checked", source: devicesErrorButton));
+                button.SetBinding(StateToggleButton.CommandParameterProperty, new Binding("Checked", source: button));
                 buttonsGrid.Children.Add(button);
             }
             header.Children.Add(buttonsGrid);
