@@ -65,7 +65,7 @@ namespace ObraLix.Resources
         /// <summary>
         /// Both the quarter and three-quarter keys describe the filling level of a container.
         /// </summary>
-        public const string FILLING_3QUARTER = "fas-thermometer-quarters";
+        public const string FILLING_3QUARTER = "fas-thermometer-three-quarters";
         public const string FILLING_FULL = "fas-thermometer-full";
 
         /// <summary>
