@@ -75,7 +75,7 @@ namespace ObraLix.DataServices.Base
         /// </summary>
         public async Task<TResult> GetAsyncWithBearerToken<TResult>(string uri, string bearerToken)
         {
-            var request = uri.WithOAuthBearerToken(bearerToken);
+            var request = _flurlClient.Request(uri).WithOAuthBearerToken(bearerToken);
             return await request.GetJsonAsync<TResult>();
         }
 
