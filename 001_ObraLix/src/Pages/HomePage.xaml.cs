@@ -318,13 +318,13 @@ namespace ObraLix.Pages
 
         #region --Templates--
 
-        object LoadHealthyGroupHeader() => new cx { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+        object LoadHealthyGroupHeader() => new HealthyGroupHeaderLoader { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
 
-        object LoadHealthyDevice() => new cy { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+        object LoadHealthyDevice() => new HealthyDeviceCellLoader { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
 
-        object LoadNotHealthyGroupHeader() => new cz { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+        object LoadNotHealthyGroupHeader() => new NotHealthyGroupHeaderLoader { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
 
-        object LoadNotHealthyDevice() => new da { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+        object LoadNotHealthyDevice() => new NotHealthyDeviceCellLoader { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
         #endregion
 
 		/// <summary>
@@ -344,10 +344,10 @@ namespace ObraLix.Pages
 
 		/// <summary>
 		/// Builds the group header cell for a grouped list: a grid with a light gray background
-		/// holding one label. cz builds the same header, so a change to one usually belongs in
-		/// both.
+		/// holding one label. NotHealthyGroupHeaderLoader builds the same header, so a change to one
+		/// usually belongs in both.
 		/// </summary>
-		class cx
+		class HealthyGroupHeaderLoader
 		{
 			/// <summary>
 			/// Must be set before LoadDataTemplate runs, because Concat throws
@@ -392,7 +392,7 @@ namespace ObraLix.Pages
 				ns0.Add ("resources", "clr-namespace:ObraLix.Resources");
 				ns0.Add ("templates", "clr-namespace:ObraLix.Pages.Templates");
 				ns0.Add ("t", "clr-namespace:SlideOverKit;assembly=SlideOverKit");
-				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns0, typeof(cx).GetTypeInfo ().Assembly));
+				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns0, typeof(HealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
 				// This position is used only to point error reports at the right spot in the
 				// markup.
 				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (181, 39)));
@@ -431,7 +431,7 @@ namespace ObraLix.Pages
 				ns1.Add ("resources", "clr-namespace:ObraLix.Resources");
 				ns1.Add ("templates", "clr-namespace:ObraLix.Pages.Templates");
 				ns1.Add ("t", "clr-namespace:SlideOverKit;assembly=SlideOverKit");
-				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns1, typeof(cx).GetTypeInfo ().Assembly));
+				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns1, typeof(HealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
 				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (182, 65)));
 				object __ValueProvider1_Xaml_I;
 				__ValueProvider1_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider1_Xaml).ProvideValue (__ValueProvider1_Services);
@@ -449,27 +449,28 @@ namespace ObraLix.Pages
 		/// Wraps the healthy-device row view in a ViewCell. HealthyDeviceTemplate must be a View,
 		/// since it is assigned to ViewCell.View.
 		/// </summary>
-		class cy
+		class HealthyDeviceCellLoader
 		{
 			public object[] parentValues;
 			public HomePage root;
 
 			internal object LoadDataTemplate ()
 			{
-				var __Cell0 = new Pages.Templates.HealthyDeviceTemplate ();
-				var __Cell1 = new Xamarin.Forms.ViewCell ();
+				var __View0 = new Pages.Templates.HealthyDeviceTemplate ();
+				var __Cell0 = new Xamarin.Forms.ViewCell ();
 				// A fresh scope for each row keeps names declared inside the row template separate
 				// between rows.
-				Xamarin.Forms.Internals.NameScope.SetNameScope (__Cell1, new Xamarin.Forms.Internals.NameScope ());
-				__Cell1.View = __Cell0;
-				return __Cell1;
+				Xamarin.Forms.Internals.NameScope.SetNameScope (__Cell0, new Xamarin.Forms.Internals.NameScope ());
+				__Cell0.View = __View0;
+				return __Cell0;
 			}
 		}
 
 		/// <summary>
-		/// Same header as cx. The two differ only in the markup position used for error reports.
+		/// Same header as HealthyGroupHeaderLoader. The two differ only in the markup position used
+		/// for error reports.
 		/// </summary>
-		class cz
+		class NotHealthyGroupHeaderLoader
 		{
 			public object[] parentValues;
 			public HomePage root;
@@ -504,7 +505,7 @@ namespace ObraLix.Pages
 				ns0.Add ("resources", "clr-namespace:ObraLix.Resources");
 				ns0.Add ("templates", "clr-namespace:ObraLix.Pages.Templates");
 				ns0.Add ("t", "clr-namespace:SlideOverKit;assembly=SlideOverKit");
-				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns0, typeof(cz).GetTypeInfo ().Assembly));
+				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns0, typeof(NotHealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
 				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (217, 39)));
 				object __ValueProvider0_Xaml_I;
 				__ValueProvider0_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider0_Xaml).ProvideValue (__ValueProvider0_Services);
@@ -534,7 +535,7 @@ namespace ObraLix.Pages
 				ns1.Add ("resources", "clr-namespace:ObraLix.Resources");
 				ns1.Add ("templates", "clr-namespace:ObraLix.Pages.Templates");
 				ns1.Add ("t", "clr-namespace:SlideOverKit;assembly=SlideOverKit");
-				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns1, typeof(cz).GetTypeInfo ().Assembly));
+				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns1, typeof(NotHealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
 				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (218, 65)));
 				object __ValueProvider1_Xaml_I;
 				__ValueProvider1_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider1_Xaml).ProvideValue (__ValueProvider1_Services);
@@ -546,20 +547,21 @@ namespace ObraLix.Pages
 		}
 
 		/// <summary>
-		/// Wraps the unhealthy-device row view in a ViewCell, following the same rules as cy.
+		/// Wraps the unhealthy-device row view in a ViewCell, following the same rules as
+		/// HealthyDeviceCellLoader.
 		/// </summary>
-		class da
+		class NotHealthyDeviceCellLoader
 		{
 			public object[] parentValues;
 			public HomePage root;
 
 			internal object LoadDataTemplate ()
 			{
-				var __Cell0 = new Pages.Templates.NotHealthyDeviceTemplate ();
-				var __Cell1 = new Xamarin.Forms.ViewCell ();
-				Xamarin.Forms.Internals.NameScope.SetNameScope (__Cell1, new Xamarin.Forms.Internals.NameScope ());
-				__Cell1.View = __Cell0;
-				return __Cell1;
+				var __View0 = new Pages.Templates.NotHealthyDeviceTemplate ();
+				var __Cell0 = new Xamarin.Forms.ViewCell ();
+				Xamarin.Forms.Internals.NameScope.SetNameScope (__Cell0, new Xamarin.Forms.Internals.NameScope ());
+				__Cell0.View = __View0;
+				return __Cell0;
 			}
 		}
     }
