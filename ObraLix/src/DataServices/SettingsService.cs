@@ -255,8 +255,7 @@ namespace ObraLix.DataServices
         {
             var merchantId = await SecureStorage.GetAsync(MerchantId_Key);
             var alarmId = await SecureStorage.GetAsync(AlarmId_Key);
-            var pendingAlarm = new PendingAlarm(merchantId, alarmId);
-            return pendingAlarm;
+            return new PendingAlarm(merchantId, alarmId);
         }
 
         /// <summary>

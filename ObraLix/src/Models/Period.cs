@@ -108,7 +108,7 @@ namespace ObraLix.Models
         /// </summary>
         public static List<Period> CreateNewPeriods()
         {
-            List<Period> periods = new List<Period>()
+            return new List<Period>()
             {
                 new Period{PeriodType = PeriodType.Today, PeriodGroup = PeriodGroup.Hour},
                 new Period{PeriodType = PeriodType.Yesterday, PeriodGroup = PeriodGroup.Hour},
@@ -118,8 +118,6 @@ namespace ObraLix.Models
                 new Period{PeriodType = PeriodType.ThisMonth, PeriodGroup = PeriodGroup.Day},
                 new Period{PeriodType = PeriodType.PreviousMonth, PeriodGroup = PeriodGroup.Day}
             };
-
-            return periods;
         }
     }
 

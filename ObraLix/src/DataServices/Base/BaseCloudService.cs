@@ -258,8 +258,6 @@ namespace ObraLix.DataServices.Base
         /// </summary>
         private async Task HandleResponse<TResult>(HttpResponseMessage response)
         {
-            var content = await response.Content.ReadAsStringAsync();
-
             if (!response.IsSuccessStatusCode)
             {
                 var fullErrorString = await response.Content.ReadAsStringAsync();

@@ -18,9 +18,9 @@ namespace ObraLix.DataServices.Base
                 var group = jObject["group"].ToObject<int>();
 
                 // The value 1 maps to Alarm and 2 maps to Notification.
-                if (group == 1)
+                if (group == (int)AlarmGroup.Fault)
                     return new Alarm();
-                else if (group == 2)
+                else if (group == (int)AlarmGroup.Notification)
                     return new Notification();
                 else
                     return new Event();
