@@ -37,9 +37,9 @@ namespace ObraLix.Pages.Cards
             typeof(AlarmsChartCard),
             null,
             BindingMode.TwoWay,
-            propertyChanged: OnPeriodTypeSelectedChanged);
+            propertyChanged: OnPeriodSelectedChanged);
         
-        private static void OnPeriodTypeSelectedChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void OnPeriodSelectedChanged(BindableObject bindable, object oldValue, object newValue)
         {
 
         }

@@ -16,7 +16,7 @@ namespace ObraLix.Pages.Cards
         /// <summary>
         /// Kept unsorted and uncut so the timeline page gets every event, not only the five shown.
         /// </summary>
-        private IEnumerable<Event> _allAlarms;
+        private IEnumerable<Event> _allEvents;
 
         public EventsTimelineCard()
         {
@@ -25,15 +25,15 @@ namespace ObraLix.Pages.Cards
 
         protected override void SetItems()
         {
-            _allAlarms = ItemsSource as IEnumerable<Event>;
+            _allEvents = ItemsSource as IEnumerable<Event>;
             // Newest first by ReadDateTime, at most five. A null ItemsSource, or one that is not
             // an Event sequence, sets the list source to null.
-            timelineListView.ItemsSource = _allAlarms?.OrderByDescending(c=>c.ReadDateTime).Take(5);
+            timelineListView.ItemsSource = _allEvents?.OrderByDescending(c=>c.ReadDateTime).Take(5);
         }
 
         protected override void OnShowMoreButtonExecute()
         {
-            ViewModelLocator.Instance.Resolve<INavigationService>().NavigateToAsync<EventsTimelineViewModel>(_allAlarms);
+            ViewModelLocator.Instance.Resolve<INavigationService>().NavigateToAsync<EventsTimelineViewModel>(_allEvents);
         }
 
         private async void timelineListView_SelectedItemChanged(object sender, EventArgs e)

@@ -284,7 +284,7 @@ namespace ObraLix.Pages.Cards
 
             plotModel1.Axes.Add(dateTimeAxis);
 
-            var barSalesCash = new LinearBarSeries
+            var barRecharges = new LinearBarSeries
             {
                 Title = AppResources.Recharges,
                 ItemsSource = _allTransactions,
@@ -296,7 +296,7 @@ namespace ObraLix.Pages.Cards
                 BarWidth = 10
             };
 
-            plotModel1.Series.Add(barSalesCash);
+            plotModel1.Series.Add(barRecharges);
             plotModel1.LegendPlacement = LegendPlacement.Outside;
             plotModel1.LegendPosition = LegendPosition.TopCenter;
             plotModel1.LegendOrientation = LegendOrientation.Horizontal;
