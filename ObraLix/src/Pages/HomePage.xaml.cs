@@ -370,7 +370,6 @@ namespace ObraLix.Pages
 				// another row.
 				Xamarin.Forms.Internals.NameScope.SetNameScope (__Cell0, __nameScope);
 				__ValueProvider0.Key = "LightGrayColor";
-				var __ValueProvider0_Xaml = __ValueProvider0;
 				// The chain runs from the innermost element outward (grid, cell, then
 				// parentValues). StaticResource searches these in order for "LightGrayColor", and
 				// the lookup fails if no element or application resource defines the key.
@@ -392,12 +391,12 @@ namespace ObraLix.Pages
 				ns0.Add ("resources", "clr-namespace:ObraLix.Resources");
 				ns0.Add ("templates", "clr-namespace:ObraLix.Pages.Templates");
 				ns0.Add ("t", "clr-namespace:SlideOverKit;assembly=SlideOverKit");
-				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns0, typeof(HealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
+				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver (ns0, typeof(HealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
 				// This position is used only to point error reports at the right spot in the
 				// markup.
 				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (181, 39)));
 				object __ValueProvider0_Xaml_I;
-				__ValueProvider0_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider0_Xaml).ProvideValue (__ValueProvider0_Services);
+				__ValueProvider0_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider0).ProvideValue (__ValueProvider0_Services);
 				// The resource must hold a Color, or this cast throws InvalidCastException.
 				group_BorderBox1.BackgroundColor = (Xamarin.Forms.Color)__ValueProvider0_Xaml_I;
 				// Uniform padding: Thickness(3) gives 3 units on the left, top, right and bottom.
@@ -409,7 +408,6 @@ namespace ObraLix.Pages
 				var __TextBinding0_I = ((Xamarin.Forms.Xaml.IMarkupExtension<BindingBase>)__TextBinding0).ProvideValue (null);
 				group_TextLabel1.SetBinding (Xamarin.Forms.Label.TextProperty, __TextBinding0_I);
 				__ValueProvider1.Key = "GroupHeaderLabelStyle";
-				var __ValueProvider1_Xaml = __ValueProvider1;
 				// The label comes first here because it is the target of the Style. Lookup then
 				// moves out to the grid, the cell and the parents.
 				var __ValueProvider1_Target = new Xamarin.Forms.Xaml.Internals.SimpleValueTargetProvider (new object[] {
@@ -431,10 +429,10 @@ namespace ObraLix.Pages
 				ns1.Add ("resources", "clr-namespace:ObraLix.Resources");
 				ns1.Add ("templates", "clr-namespace:ObraLix.Pages.Templates");
 				ns1.Add ("t", "clr-namespace:SlideOverKit;assembly=SlideOverKit");
-				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns1, typeof(HealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
+				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver (ns1, typeof(HealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
 				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (182, 65)));
 				object __ValueProvider1_Xaml_I;
-				__ValueProvider1_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider1_Xaml).ProvideValue (__ValueProvider1_Services);
+				__ValueProvider1_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider1).ProvideValue (__ValueProvider1_Services);
 				// The resource must be a Style, or this cast throws InvalidCastException.
 				group_TextLabel1.Style = (Style)__ValueProvider1_Xaml_I;
 				// The label is added to the grid before the grid becomes the cell's view, so the
@@ -486,7 +484,6 @@ namespace ObraLix.Pages
 				var __nameScope = new Xamarin.Forms.Internals.NameScope ();
 				Xamarin.Forms.Internals.NameScope.SetNameScope (__Cell0, __nameScope);
 				__ValueProvider0.Key = "LightGrayColor";
-				var __ValueProvider0_Xaml = __ValueProvider0;
 				var __ValueProvider0_Target = new Xamarin.Forms.Xaml.Internals.SimpleValueTargetProvider (new object[] {
 					group_BorderBox1,
 					__Cell0
@@ -505,17 +502,16 @@ namespace ObraLix.Pages
 				ns0.Add ("resources", "clr-namespace:ObraLix.Resources");
 				ns0.Add ("templates", "clr-namespace:ObraLix.Pages.Templates");
 				ns0.Add ("t", "clr-namespace:SlideOverKit;assembly=SlideOverKit");
-				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns0, typeof(NotHealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
+				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver (ns0, typeof(NotHealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
 				__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (217, 39)));
 				object __ValueProvider0_Xaml_I;
-				__ValueProvider0_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider0_Xaml).ProvideValue (__ValueProvider0_Services);
+				__ValueProvider0_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider0).ProvideValue (__ValueProvider0_Services);
 				group_BorderBox1.BackgroundColor = (Xamarin.Forms.Color)__ValueProvider0_Xaml_I;
 				group_BorderBox1.SetValue (Xamarin.Forms.Layout.PaddingProperty, new Xamarin.Forms.Thickness (3d));
 				__TextBinding0.Path = "Key";
 				var __TextBinding0_I = ((Xamarin.Forms.Xaml.IMarkupExtension<BindingBase>)__TextBinding0).ProvideValue (null);
 				group_TextLabel1.SetBinding (Xamarin.Forms.Label.TextProperty, __TextBinding0_I);
 				__ValueProvider1.Key = "GroupHeaderLabelStyle";
-				var __ValueProvider1_Xaml = __ValueProvider1;
 				var __ValueProvider1_Target = new Xamarin.Forms.Xaml.Internals.SimpleValueTargetProvider (new object[] {
 					group_TextLabel1,
 					group_BorderBox1,
@@ -535,10 +531,10 @@ namespace ObraLix.Pages
 				ns1.Add ("resources", "clr-namespace:ObraLix.Resources");
 				ns1.Add ("templates", "clr-namespace:ObraLix.Pages.Templates");
 				ns1.Add ("t", "clr-namespace:SlideOverKit;assembly=SlideOverKit");
-				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns1, typeof(NotHealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
+				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver (ns1, typeof(NotHealthyGroupHeaderLoader).GetTypeInfo ().Assembly));
 				__ValueProvider1_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (218, 65)));
 				object __ValueProvider1_Xaml_I;
-				__ValueProvider1_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider1_Xaml).ProvideValue (__ValueProvider1_Services);
+				__ValueProvider1_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider1).ProvideValue (__ValueProvider1_Services);
 				group_TextLabel1.Style = (Style)__ValueProvider1_Xaml_I;
 				group_BorderBox1.Children.Add (group_TextLabel1);
 				__Cell0.View = group_BorderBox1;

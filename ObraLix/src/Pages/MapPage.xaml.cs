@@ -35,13 +35,11 @@ namespace ObraLix.Pages
 			var __BindingValueProvider0 = new Xamarin.Forms.Xaml.BindingExtension ();
 			var __BehaviorValueProvider0 = new ObraLix.Behaviors.MapBehavior ();
 			var __Content = new Xamarin.Forms.Maps.Map ();
-			var __NameScopeOwner0 = this;
 			var __nameScope = new Xamarin.Forms.Internals.NameScope ();
-			Xamarin.Forms.Internals.NameScope.SetNameScope (__NameScopeOwner0, __nameScope);
+			Xamarin.Forms.Internals.NameScope.SetNameScope (this, __nameScope);
 			__ValueProvider0.Text = "Location";
-			var __ValueProvider0_Xaml = __ValueProvider0;
 			var __ValueProvider0_Target = new Xamarin.Forms.Xaml.Internals.SimpleValueTargetProvider (new object[] {
-				__NameScopeOwner0
+				this
 			}, Xamarin.Forms.Page.TitleProperty, __nameScope);
 			var __ValueProvider0_Services = new Xamarin.Forms.Xaml.Internals.XamlServiceProvider ();
 			__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IProvideValueTarget), __ValueProvider0_Target);
@@ -52,10 +50,10 @@ namespace ObraLix.Pages
 			ns.Add ("behaviors", "clr-namespace:ObraLix.Behaviors;assembly=ObraLix");
 			ns.Add ("maps", "clr-namespace:Xamarin.Forms.Maps;assembly=Xamarin.Forms.Maps");
 			ns.Add ("i18n", "clr-namespace:ObraLix.Helpers;assembly=ObraLix");
-			__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver ((System.Xml.IXmlNamespaceResolver)ns, typeof(MapPage).GetTypeInfo ().Assembly));
+			__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXamlTypeResolver), new Xamarin.Forms.Xaml.Internals.XamlTypeResolver (ns, typeof(MapPage).GetTypeInfo ().Assembly));
 			__ValueProvider0_Services.Add (typeof(Xamarin.Forms.Xaml.IXmlLineInfoProvider), new Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider (new Xamarin.Forms.Xaml.XmlLineInfo (8, 14)));
 			object __ValueProvider0_Xaml_I;
-			__ValueProvider0_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider0_Xaml).ProvideValue (__ValueProvider0_Services);
+			__ValueProvider0_Xaml_I = ((Xamarin.Forms.Xaml.IMarkupExtension)__ValueProvider0).ProvideValue (__ValueProvider0_Services);
 			Title = (string)__ValueProvider0_Xaml_I;
 			__Content.SetValue (Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.FillAndExpand);
 			__Content.SetValue (Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.FillAndExpand);
@@ -65,7 +63,7 @@ namespace ObraLix.Pages
 			__BindingValueProvider0.Path = "DevicesInfo";
 			var __BindingValueProvider0_I = ((Xamarin.Forms.Xaml.IMarkupExtension<BindingBase>)__BindingValueProvider0).ProvideValue (null);
 			__BehaviorValueProvider0.SetBinding (ObraLix.Behaviors.MapBehavior.ItemsSourceProperty, __BindingValueProvider0_I);
-			((System.Collections.Generic.ICollection<Behavior>)(object)__Content.GetValue (VisualElement.BehaviorsProperty)).Add (__BehaviorValueProvider0);
+			((System.Collections.Generic.ICollection<Behavior>)__Content.GetValue (VisualElement.BehaviorsProperty)).Add (__BehaviorValueProvider0);
 			Content = __Content;
 		}
 
